@@ -45,6 +45,7 @@ public class UserData : MonoBehaviour
 
 	public virtual void Awake()
 	{
+		DontDestroyOnLoad(gameObject);
 		if (!PlayerPrefs.HasKey("Coins"))
 		{
 			PlayerPrefs.SetFloat("Coins", 1000);
