@@ -165,7 +165,7 @@ public class VegasSlots : MonoBehaviour
 			}	
 		}
 		
-		if (Input.touchCount == 3 || Input.touchCount == 4)
+		if (Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled))
 		{
 			if (touching)
 				touching = false;
@@ -343,6 +343,25 @@ public class VegasSlots : MonoBehaviour
 	
 	public void Click (Vector3 position)
 	{
+		if (showPayTable)
+		{
+			HidePayTable();
+			return;
+		}
+		Ray ray = Camera.main.ScreenPointToRay(position);
+		RaycastHit hit = new RaycastHit();
+		if (Physics.Raycast(ray, out hit, 100.0f))
+		{
+			foreach (ButtonInfo button in buttonInfo)
+			{
+				if (button.sprite == hit.transform.gameObject)
+				{
+					if (button.functionType == ButtonInfo.FunctionType.Spin)
+						ExternSpin();
+					else gameObject.SendMessage(button.functionType.ToString());
+				}
+			}
+		}
 	}
 	
 	public void ClickBonus (Vector3 position)
@@ -586,7 +605,7 @@ public class VegasSlots : MonoBehaviour
 				}  
 			}
 			
-			if (iconInfo[payout.ID].xTwo > 0)
+			if (payout.amount == 2 && iconInfo[payout.ID].xTwo > 0)
 			{
 				if (iconInfo[payout.ID].iconType == IconInfo.IconType.Normal || iconInfo[payout.ID].iconType == IconInfo.IconType.Wild)
 				{
@@ -806,7 +825,7 @@ public class VegasSlots : MonoBehaviour
 		inBonusGame = true;
 		if (scatterObject.activeSelf) scatterObject.SetActive(false);
 		
-		bonusInfo.bonusAmountText.text = tempBonusState.ToString();
+		bonusInfo.bonusAmountText.text = picks.ToString();
 		bonusInfo.bonusInfoParent.SetActive(true);
 		RandomArrangement(bonusInfo.winningAmounts);
 		
@@ -1093,7 +1112,7 @@ public class VegasSlots : MonoBehaviour
 					float calcFreq = new float();
 					float rand = new float();
 					do {
-							random = Random.Range(0, this.iconInfo.Length - 1);
+							random = Random.Range(0, this.iconInfo.Length);
 							calcFreq = (int)iconInfo[random].frequency + 1;
 							rand = Random.value;
 						} while (1/calcFreq <= rand);
@@ -1171,6 +1190,11 @@ public class VegasSlots : MonoBehaviour
 	
 	public void OnGUI ()
 	{
+		if (showPayTable)
+		{
+			for (int i = 0; i < iconInfo.Length; i++)
+				GUI.Label(new Rect(20, 20 + i * 25, 400, 25), iconInfo[i].Name + ": 2 x" + iconInfo[i].xTwo + ", 3 x" + iconInfo[i].xThree + ", 4 x" + iconInfo[i].xFour + ", 5 x" + iconInfo[i].xFive);
+		}
 		if (inBonusGame)
 		{
 			foreach (BonusItemInfo item in bonusInfo.bonusItemInfo)
