@@ -117,8 +117,13 @@ public static class Scenes
 		slots.miniGamesManager.AddComponent<MiniGamesManager>().slots = slots;
 	}
 
-	static IconInfo Icon (string name, IconInfo.IconType type, IconInfo.Frequency frequency, float two, float three, float four, float five) =>
-		new IconInfo { Name = name, sprite = new Sprite(name, 1, 1), iconType = type, frequency = frequency, xTwo = two, xThree = three, xFour = four, xFive = five };
+	// An icon that animates, when it wins, by lighting up for a quarter of a second.
+	static IconInfo Icon (string name, IconInfo.IconType type, IconInfo.Frequency frequency, float two, float three, float four, float five)
+	{
+		var sprite = new Sprite(name, 1, 1);
+		var frames = new[] { sprite, new Sprite(name + " Lit", 1, 1) };
+		return new IconInfo { Name = name, sprite = sprite, spriteAnimation = frames, animatedFramesPerSecond = 0.25f, iconType = type, frequency = frequency, xTwo = two, xThree = three, xFour = four, xFive = five };
+	}
 
 	// A pay line: rows is the row on each reel (Top, Middle, Bottom); every other line's box is on the right.
 	static LineInfo Line (int index, string rows)

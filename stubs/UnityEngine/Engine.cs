@@ -34,11 +34,13 @@ namespace UnityEngine
 				Prefab(child.gameObject);
 		}
 
-		// Forgets every object, coroutine and PlayerPrefs value.
+		// Forgets every object, coroutine, pending level, tap and PlayerPrefs value.
 		public static void Reset ()
 		{
 			objects.Clear();
 			routines.Clear();
+			Application.pending = null;
+			Input.taps.Clear();
 			PlayerPrefs.DeleteAll();
 		}
 
