@@ -110,17 +110,17 @@ namespace UnityEngine
 				var box = o.GetComponent<BoxCollider>();
 				if (!box || !box.enabled)
 					continue;
-				Vector3 scale = o.transform.localScale, center = o.transform.position + Vector3.Scale(box.center, scale), half = Vector3.Scale(box.size, scale);
+				Vector3 scale = o.transform.localScale, center = o.transform.position + Vector3.Scale(box.center, scale), size = Vector3.Scale(box.size, scale);
 				float near = 0, far = distance;
 				for (int i = 0; i < 3; i++)
 				{
 					if (ray.direction[i] == 0)
 					{
-						if (Math.Abs(ray.origin[i] - center[i]) > half[i] / 2)
+						if (Math.Abs(ray.origin[i] - center[i]) > size[i] / 2)
 							near = far + 1;
 						continue;
 					}
-					float one = (center[i] - half[i] / 2 - ray.origin[i]) / ray.direction[i], other = (center[i] + half[i] / 2 - ray.origin[i]) / ray.direction[i];
+					float one = (center[i] - size[i] / 2 - ray.origin[i]) / ray.direction[i], other = (center[i] + size[i] / 2 - ray.origin[i]) / ray.direction[i];
 					near = Math.Max(near, Math.Min(one, other));
 					far = Math.Min(far, Math.Max(one, other));
 				}
@@ -192,8 +192,9 @@ namespace UnityEngine
 
 	public class Animation : Component
 	{
+		// The stand-in's own: the names of the clips it holds.
 		public string[] clips = new string[0];
-		public string playing;
+		internal string playing;
 
 		public AnimationState this[string name] => clips.Contains(name) ? new AnimationState() : null;
 
