@@ -53,6 +53,7 @@ namespace UnityEngine
 			}
 			foreach (GameObject root in objects.Where(o => !o.transform.parent && !o.kept).ToList())
 				Object.DestroyImmediate(root);
+			GUI.drawn.Clear();
 			int first = objects.Count;
 			Application.loadedLevelName = name;
 			build();
