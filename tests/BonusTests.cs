@@ -80,6 +80,8 @@ public class BonusTests : GameTest
 		Assert.True(slots.reelInfo.All(r => r.reel.activeSelf));
 		Engine.Frame(Step);
 		Assert.Equal(1, Shown("line Line 1"));
+		Wait(1.1f);
+		Assert.Equal(1, Shown("sprite Machine "));
 		Press("IncreaseBet");
 		Assert.Equal("2", Text("BetAmount"));
 	}

@@ -90,6 +90,9 @@ namespace UnityEngine
 			time += deltaTime;
 			Time.deltaTime = deltaTime;
 			Input.touches = Input.taps.Count > 0 ? Input.taps.Dequeue() : new Touch[0];
+			// As Unity does by default (Input.simulateMouseWithTouches), a touch that begins is also a mouse click.
+			foreach (Touch touch in Input.touches.Where(t => t.phase == TouchPhase.Began))
+				Click(touch.position.x, touch.position.y);
 			List<MonoBehaviour> behaviours = Behaviours(objects);
 			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
 			{

@@ -139,7 +139,7 @@ public class VegasSlots : MonoBehaviour
 		if (prevIconCount != iconsPerReel) 
 			GenerateNewReels();
 		
-		if (Input.GetMouseButtonDown(0))
+		if (Input.GetMouseButtonDown(0) && Input.touchCount == 0)
 		{
 			if (!inBonusGame)
 				Click(Input.mousePosition);
@@ -814,6 +814,7 @@ public class VegasSlots : MonoBehaviour
 	public void EndBonusMiniGame ()
 	{
 		inBonusGame = false;
+		fadeValue = 1;
 		displayWinningEffects = true;
 		foreach (ReelInfo reel in reelInfo)
 			reel.reel.SetActive(true);
