@@ -60,13 +60,13 @@ public class UserData : MonoBehaviour
 		lastLevelExperience = PlayerPrefs.GetFloat("LastLevelExperience");
 		experienceToLevel = PlayerPrefs.GetFloat("ExperienceToLevel");
 		fluxCoins = coins;
-		float num = experience - lastLevelExperience;
-		float num2 = experienceToLevel - lastLevelExperience;
-		float num3 = num / num2 * 148.5f;
+		float levelExperience = experience - lastLevelExperience;
+		float levelSpan = experienceToLevel - lastLevelExperience;
+		float barWidth = levelExperience / levelSpan * 148.5f;
 		Vector3 localScale = expBar.transform.localScale;
-		localScale.x = num3;
+		localScale.x = barWidth;
 		expBar.transform.localScale = localScale;
-		expBarLevel = num / num2;
+		expBarLevel = levelExperience / levelSpan;
 		UpdateUserInfo();
 	}
 
@@ -78,7 +78,7 @@ public class UserData : MonoBehaviour
 			coinText.text = fluxCoins.ToString("n2");
 			if (!audio.isPlaying)
 			{
-				if (0 < ((System.Array)audioInfo).Length && audio.clip != audioInfo[0].audioClip)
+				if (0 < audioInfo.Length && audio.clip != audioInfo[0].audioClip)
 				{
 					audio.clip = audioInfo[0].audioClip;
 					audio.volume = audioInfo[0].audioVolume;
@@ -112,7 +112,7 @@ public class UserData : MonoBehaviour
 	{
 		experience += amount;
 		PlayerPrefs.SetFloat("Experience", experience);
-		if (!(experience < experienceToLevel))
+		if (experience >= experienceToLevel)
 		{
 			level++;
 			lastLevelExperience = experienceToLevel;
@@ -122,13 +122,13 @@ public class UserData : MonoBehaviour
 			PlayerPrefs.SetFloat("ExperienceToLevel", experienceToLevel);
 		}
 		UpdateUserInfo();
-		float num = experience - lastLevelExperience;
-		float num2 = experienceToLevel - lastLevelExperience;
-		float num3 = num / num2 * 148.5f;
+		float levelExperience = experience - lastLevelExperience;
+		float levelSpan = experienceToLevel - lastLevelExperience;
+		float barWidth = levelExperience / levelSpan * 148.5f;
 		Vector3 localScale = expBar.transform.localScale;
-		localScale.x = num3;
+		localScale.x = barWidth;
 		expBar.transform.localScale = localScale;
-		expBarLevel = num / num2;
+		expBarLevel = levelExperience / levelSpan;
 	}
 
 	public virtual void UpdateUserInfo()

@@ -34,7 +34,7 @@ public class Lobby : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		yield return new WaitForSeconds(0.1f);
-		GameObject data = (GameObject)null;
+		GameObject data = null;
 		if (GameObject.Find("UserData(Clone)"))
 		{
 			data = GameObject.Find("UserData(Clone)");
@@ -49,28 +49,27 @@ public class Lobby : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = menuSkin;
-		if (((System.Array)slotData).Length > 0)
+		if (slotData.Length > 0)
 		{
-			float num = 5 * buttonSize.x + 30;
-			GUI.BeginGroup(new Rect(Screen.width / 2 - num / 2, 90, num, buttonSize.y + 10), string.Empty, "Box");
-			for (int num2 = 0; num2 < ((System.Array)slotData).Length; num2++)
+			float groupWidth = 5 * buttonSize.x + 30;
+			GUI.BeginGroup(new Rect(Screen.width / 2 - groupWidth / 2, 90, groupWidth, buttonSize.y + 10), string.Empty, "Box");
+			for (int i = 0; i < slotData.Length; i++)
 			{
-				Vector2 vector = new Vector2(buttonSize.x * num2 + 5 + num2 * 5, 5);
-				float num3 = num * pageNumber - pageNumber * 5;
-				Rect rect = new Rect(vector.x - num3, vector.y, buttonSize.x, buttonSize.y);
-				if (slotData[num2].Icon)
+				Vector2 buttonPosition = new Vector2(buttonSize.x * i + 5 + i * 5, 5);
+				float pageScroll = groupWidth * pageNumber - pageNumber * 5;
+				Rect rect = new Rect(buttonPosition.x - pageScroll, buttonPosition.y, buttonSize.x, buttonSize.y);
+				if (slotData[i].Icon)
 				{
-					if (GUI.Button(rect, slotData[num2].Icon) && 2 * num2 + 1 <= PlayerPrefs.GetInt("Level") && slotData[num2].Icon.name != "ComingSoon Logo")
+					if (GUI.Button(rect, slotData[i].Icon) && 2 * i + 1 <= PlayerPrefs.GetInt("Level") && slotData[i].Icon.name != "ComingSoon Logo")
 					{
-						Application.LoadLevel(slotData[num2].sceneName);
+						Application.LoadLevel(slotData[i].sceneName);
 					}
-					if (2 * num2 + 1 > PlayerPrefs.GetInt("Level") && slotData[num2].Icon.name != "ComingSoon Logo")
+					if (2 * i + 1 > PlayerPrefs.GetInt("Level") && slotData[i].Icon.name != "ComingSoon Logo")
 					{
-						GUI.Label(new Rect(vector.x - num3 + lockOffset.x, vector.y + lockOffset.y, lockSize.x, lockSize.y), lockTexture);
+						GUI.Label(new Rect(buttonPosition.x - pageScroll + lockOffset.x, buttonPosition.y + lockOffset.y, lockSize.x, lockSize.y), lockTexture);
 						if (rect.Contains(Event.current.mousePosition))
 						{
-							int num4 = 2 * num2 + 1;
-							GUI.Label(new Rect(vector.x - num3, vector.y, buttonSize.x, buttonSize.y / 2), RuntimeServices.op_Addition("Level ", num4.ToString()));
+							GUI.Label(new Rect(buttonPosition.x - pageScroll, buttonPosition.y, buttonSize.x, buttonSize.y / 2), RuntimeServices.op_Addition("Level ", (2 * i + 1).ToString()));
 						}
 					}
 				}
