@@ -135,7 +135,6 @@ public class VegasSlots : MonoBehaviour
 	
 	public void Update ()
 	{
-		bool test = true;
 		if (prevIconCount != iconsPerReel) 
 			GenerateNewReels();
 		
@@ -205,7 +204,7 @@ public class VegasSlots : MonoBehaviour
 		{
 			if (userData.fluxCoins != userData.coins && coinShower.enableEmission == false)
 				coinShower.enableEmission = true;
-			if (userData.fluxCoins == userData.coins && coinShower.enableEmission == test)
+			if (userData.fluxCoins == userData.coins && coinShower.enableEmission == true)
 				coinShower.enableEmission = false;
 			effectsTimer += Time.deltaTime;
 			foreach (LineInfo line in linesInfo.lineInfo)
@@ -486,40 +485,39 @@ public class VegasSlots : MonoBehaviour
 			line.winner = false;
 		}
 		
-		int i = new int();
+		int scatterCount = 0;
 		for (int j = 0; j < faceIcons.Length; j++)
 		{
 			if (iconInfo[faceIcons[j]].iconType == IconInfo.IconType.Scatter)
-				i++;
+				scatterCount++;
 			if (j == faceIcons.Length - 1)
 			{
-				if (i >= 3)
+				if (scatterCount >= 3)
 				{
-					int p = i - 2;
-					tempScatter = i * p;
+					tempScatter = scatterCount * (scatterCount - 2);
 				}
 			}
 		}
 		
 		for (int k = 0; k < lineCount; k++)
 		{
-			int t = new int();
+			int bonusCount = 0;
 			for (int l = 0; l < 5; l++)
 			{
 				if (iconInfo[faceIcons[linesInfo.lineInfo[k].lineNumbers[l]]].iconType == IconInfo.IconType.Bonus)
-					t++;
+					bonusCount++;
 				if (l == 4)
 				{
-					if (t >= 3)
+					if (bonusCount >= 3)
 					{
-						tempBonusState = t;
+						tempBonusState = bonusCount;
 						linesInfo.lineInfo[k].winner = true;
 					}
 				}
 			}
 			
 			PayoutInfo payout = new PayoutInfo();
-			if ((int)payoutOrder == 0)
+			if (payoutOrder == PayoutOrder.fromLeft)
 			{
 				if (iconInfo[faceIcons[linesInfo.lineInfo[k].lineNumbers[0]]].iconType != IconInfo.IconType.Wild) payout.ID = faceIcons[linesInfo.lineInfo[k].lineNumbers[0]];
 				if (iconInfo[faceIcons[linesInfo.lineInfo[k].lineNumbers[0]]].iconType == IconInfo.IconType.Wild)
@@ -554,7 +552,7 @@ public class VegasSlots : MonoBehaviour
 				for (int m = 0; m < 5; m++)
 				{
 					payout.amount++;
-					if ((int)payoutOrder == 0 && m < 4 && payout.ID != faceIcons[linesInfo.lineInfo[k].lineNumbers[m + 1]] && iconInfo[faceIcons[linesInfo.lineInfo[k].lineNumbers[m + 1]]].iconType != IconInfo.IconType.Wild)
+					if (payoutOrder == PayoutOrder.fromLeft && m < 4 && payout.ID != faceIcons[linesInfo.lineInfo[k].lineNumbers[m + 1]] && iconInfo[faceIcons[linesInfo.lineInfo[k].lineNumbers[m + 1]]].iconType != IconInfo.IconType.Wild)
 					{
 						m = 4;
 						break;
@@ -612,7 +610,7 @@ public class VegasSlots : MonoBehaviour
 					linesInfo.lineInfo[k].winningValue = iconInfo[payout.ID].xTwo * betAmounts[(int)currentBet];
 					linesInfo.lineInfo[k].winner = true;
 					linesInfo.lineInfo[k].winningIconIDs = new int[2];
-					if ((int)payoutOrder == 0)
+					if (payoutOrder == PayoutOrder.fromLeft)
 					{
 						linesInfo.lineInfo[k].winningIconIDs[0] = (int)linesInfo.lineInfo[k].LineNumbers.firstReel;
 						linesInfo.lineInfo[k].winningIconIDs[1] = (int)linesInfo.lineInfo[k].LineNumbers.secondReel;
@@ -632,7 +630,7 @@ public class VegasSlots : MonoBehaviour
 					linesInfo.lineInfo[k].winningValue = iconInfo[payout.ID].xThree * betAmounts[(int)currentBet];
 					linesInfo.lineInfo[k].winner = true;
 					linesInfo.lineInfo[k].winningIconIDs = new int[3];
-					if ((int)payoutOrder == 0)
+					if (payoutOrder == PayoutOrder.fromLeft)
 					{
 						linesInfo.lineInfo[k].winningIconIDs[0] = (int)linesInfo.lineInfo[k].LineNumbers.firstReel;
 						linesInfo.lineInfo[k].winningIconIDs[1] = (int)linesInfo.lineInfo[k].LineNumbers.secondReel;
@@ -654,7 +652,7 @@ public class VegasSlots : MonoBehaviour
 					linesInfo.lineInfo[k].winningValue = iconInfo[payout.ID].xFour * betAmounts[(int)currentBet];
 					linesInfo.lineInfo[k].winner = true;
 					linesInfo.lineInfo[k].winningIconIDs = new int[4];
-					if ((int)payoutOrder == 0)
+					if (payoutOrder == PayoutOrder.fromLeft)
 					{
 						linesInfo.lineInfo[k].winningIconIDs[0] = (int)linesInfo.lineInfo[k].LineNumbers.firstReel;
 						linesInfo.lineInfo[k].winningIconIDs[1] = (int)linesInfo.lineInfo[k].LineNumbers.secondReel;
@@ -678,7 +676,7 @@ public class VegasSlots : MonoBehaviour
 					linesInfo.lineInfo[k].winningValue = iconInfo[payout.ID].xFive * betAmounts[(int)currentBet];
 					linesInfo.lineInfo[k].winner = true;
 					linesInfo.lineInfo[k].winningIconIDs = new int[5];
-					if ((int)payoutOrder == 0)
+					if (payoutOrder == PayoutOrder.fromLeft)
 					{
 						linesInfo.lineInfo[k].winningIconIDs[0] = (int)linesInfo.lineInfo[k].LineNumbers.firstReel;
 						linesInfo.lineInfo[k].winningIconIDs[1] = (int)linesInfo.lineInfo[k].LineNumbers.secondReel;
@@ -710,7 +708,7 @@ public class VegasSlots : MonoBehaviour
 			curSpinSpeed = 0;
 			this.audio.Stop();
 			
-			float tempCoinCount = new float();
+			float tempCoinCount = 0;
 			foreach (LineInfo line in linesInfo.lineInfo)
 			{
 				if (line.winningValue > 0)
@@ -720,7 +718,7 @@ public class VegasSlots : MonoBehaviour
 				{
 					for (int i = 0; i < line.winningIconIDs.Length; i++)
 					{
-						if ((int)payoutOrder == 0)
+						if (payoutOrder == PayoutOrder.fromLeft)
 							reelInfo[i].slotOrder[reelInfo[i].slotOrder.Length - 1 - line.winningIconIDs[i]].canAnimate = true;
 						if (payoutOrder == PayoutOrder.fromRight)
 							reelInfo[4 - i].slotOrder[reelInfo[4 - i].slotOrder.Length - 1 - line.winningIconIDs[i]].canAnimate = true;
@@ -1025,27 +1023,25 @@ public class VegasSlots : MonoBehaviour
 	
 	public void LineVisuals (int ID)
 	{
-		((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition + new Vector3(0.5f,0,-0.5f));
-		((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[0]]);
-		((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
-		Transform location = null;
-		location = linesInfo.lineInfo[ID].lineParent.transform;
+		linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition + new Vector3(0.5f,0,-0.5f));
+		linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[0]]);
+		linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
+		Transform location = linesInfo.lineInfo[ID].lineParent.transform;
 		for (int i = 0; i < 5; i++)
 		{
-			Transform edge = null;
-			edge = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
+			Transform edge = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
 			edge.renderer.material = location.gameObject.renderer.sharedMaterial;
-			((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
-			((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
+			edge.GetComponent<LineRenderer>().SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
+			edge.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
 			if (i < 4)
 			{
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i + 1]]);
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
+				edge.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i + 1]]);
+				edge.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
 			}
 			else
 			{
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] + new Vector3(5f,0,0));
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
+				edge.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] + new Vector3(5f,0,0));
+				edge.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
 			}
 			location = edge;
 		}
@@ -1053,27 +1049,25 @@ public class VegasSlots : MonoBehaviour
 	
 	public void ReverseLineVisuals (int ID)
 	{
-		((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition - new Vector3(0.5f,0,0.5f));
-		((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[4]]);
-		((LineRenderer)linesInfo.lineInfo[ID].lineParent.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);	
-		Transform location = null;
-		location = linesInfo.lineInfo[ID].lineParent.transform;
+		linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(0, linesInfo.lineInfo[ID].lineBoxPosition - new Vector3(0.5f,0,0.5f));
+		linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[4]]);
+		linesInfo.lineInfo[ID].lineParent.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);	
+		Transform location = linesInfo.lineInfo[ID].lineParent.transform;
 		for (int i = 4; i > -1; i--)
 		{
-			Transform edge = null;
-			edge = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
+			Transform edge = linesInfo.lineInfo[ID].lineParent.transform.GetChild(i);
 			edge.renderer.sharedMaterial = location.renderer.sharedMaterial;
-			((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
-			((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
+			edge.GetComponent<LineRenderer>().SetPosition(0, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]]);
+			edge.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
 			if (i > 0)
 			{
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i - 1]]);
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
+				edge.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i - 1]]);
+				edge.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
 			}
 			else
 			{
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] - new Vector3(5f,0,0));
-				((LineRenderer)edge.GetComponent(typeof(LineRenderer))).SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
+				edge.GetComponent<LineRenderer>().SetPosition(1, linePositions[linesInfo.lineInfo[ID].lineNumbers[i]] - new Vector3(5f,0,0));
+				edge.GetComponent<LineRenderer>().SetWidth(linesInfo.lineWidth,linesInfo.lineWidth);
 			}
 			location = edge;
 		}
@@ -1109,9 +1103,9 @@ public class VegasSlots : MonoBehaviour
 				reelInfo[i].slotOrder[j].sprite.transform.localScale = new Vector3(iconSize, iconSize, 1);
 				if (iconInfo.Length > 0) 
 				{
-					int random = new int();
-					float calcFreq = new float();
-					float rand = new float();
+					int random;
+					float calcFreq;
+					float rand;
 					do {
 							random = Random.Range(0, this.iconInfo.Length);
 							calcFreq = (int)iconInfo[random].frequency + 1;
@@ -1137,17 +1131,15 @@ public class VegasSlots : MonoBehaviour
 				new_sprite.transform.parent = reelInfo[i].reel.transform;
 			}
 			RepositionReel(i, -reelInfo[i].slotOrder[0].size.y);
-			int calcTos = iconsPerReel + diff - 2;
-			reelInfo[i].targetPosition = (reelInfo[i].slotOrder[0].size.y) * -calcTos;
+			reelInfo[i].targetPosition = reelInfo[i].slotOrder[0].size.y * -(iconsPerReel + diff - 2);
 		}
 		prevIconCount = iconsPerReel;
 	}
 	
 	public void RepositionReel (int ID, float yPos)
 	{
-		float value = yPos;
 		Vector3 newPos = reelInfo[ID].reel.transform.position;
-		newPos.y = value;
+		newPos.y = yPos;
 		reelInfo[ID].reel.transform.position = newPos;
 	}
 	
