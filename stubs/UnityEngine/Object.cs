@@ -191,7 +191,6 @@ namespace UnityEngine
 		public Renderer renderer => gameObject.renderer;
 		public Collider collider => gameObject.collider;
 		public Animation animation => gameObject.animation;
-		public Component GetComponent (Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
 	}
 
